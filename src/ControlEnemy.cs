@@ -191,7 +191,7 @@ public class ControlEnemy : MonoBehaviour
 
                 distanceUp = Vector3.Distance(trans.position, obj.transform.position);
 
-                if (distanceDown > 0.2f)
+                if (distanceUp > 0.2f)
                 {
                     RotateEnemy();
                 }

@@ -24,21 +24,12 @@ public static class Program
             Console.Error.WriteLine("usage: [easy|normal|hard] [level] [EN|VN|CN|RU]");
             return 2;
         }
-        string unlockKey = new[] { "levelEasy", "levelNormal", "levelHard" }[stateLevel - 1];
+        string unlockKey = UnlockKeys[stateLevel - 1];
 
         Host.Reset();
-        PlayerPrefs.SetInt("state level", stateLevel);
-        PlayerPrefs.SetInt("LevelMap", level);
-        PlayerPrefs.SetString("language", language);
-        PlayerPrefs.SetInt(unlockKey + "MaxUnlock", level);
-
         List<TextMesh> captions = new List<TextMesh>();
-        ControlGame game = BuildScene(captions);
-        GameObject bullet = Prefab("BulletPlayer", "BulletPlayer", 0.2f);
-        bullet.AddComponent<Bullet>();
-        DestroyByTime life = bullet.AddComponent<DestroyByTime>();
-        life.lifeTime = 0.1f;
-        life.isDestroyByTime = true;
+        ControlGame game = BuildScene(stateLevel, level, language, captions);
+        GameObject bullet = PlayerBullet();
 
         while (Application.loadedLevelName != "StatisticScreen" && Time.time < 600)
         {
@@ -62,7 +53,22 @@ public static class Program
         return GameContext.IS_WIN ? 0 : 1;
     }
 
-    private static GameObject Prefab(string name, string tag, float size)
+    public static readonly string[] UnlockKeys = { "levelEasy", "levelNormal", "levelHard" };
+
+    /// <summary>
+    /// The player's shot: a short-lived "BulletPlayer" trigger.
+    /// </summary>
+    public static GameObject PlayerBullet()
+    {
+        GameObject bullet = Prefab("BulletPlayer", "BulletPlayer", 0.2f);
+        bullet.AddComponent<Bullet>();
+        DestroyByTime life = bullet.AddComponent<DestroyByTime>();
+        life.lifeTime = 0.1f;
+        life.isDestroyByTime = true;
+        return bullet;
+    }
+
+    public static GameObject Prefab(string name, string tag, float size)
     {
         GameObject go = Host.Prefab(name);
         go.tag = tag;
@@ -72,7 +78,7 @@ public static class Program
         return go;
     }
 
-    private static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    public static GameObject Child(GameObject parent, string name, Vector3 localPosition)
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
@@ -90,15 +96,24 @@ public static class Program
         return go;
     }
 
-    private static AudioClip Clip(string name)
+    public static AudioClip Clip(string name)
     {
         AudioClip clip = new AudioClip();
         clip.name = name;
         return clip;
     }
 
-    private static ControlGame BuildScene(List<TextMesh> captions)
+    /// <summary>
+    /// Sets the preferences the level reads (difficulty 1 to 3, level, language, and that level as the
+    /// highest unlocked) and builds the main game scene; the captions are added to the list.
+    /// </summary>
+    public static ControlGame BuildScene(int stateLevel, int level, string language, List<TextMesh> captions)
     {
+        PlayerPrefs.SetInt("state level", stateLevel);
+        PlayerPrefs.SetInt("LevelMap", level);
+        PlayerPrefs.SetString("language", language);
+        PlayerPrefs.SetInt(UnlockKeys[stateLevel - 1] + "MaxUnlock", level);
+
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
@@ -210,7 +225,7 @@ public static class Program
         return game;
     }
 
-    private static void Wall(string tag, int i, int j, AudioClip buzz)
+    public static void Wall(string tag, int i, int j, AudioClip buzz)
     {
         GameObject wall = new GameObject(tag);
         wall.tag = tag;

@@ -97,6 +97,7 @@ public class ControlGame : MonoBehaviour
 		listEnemyAlive = GameObject.Find ("Handle").GetComponent<InitEnemy>().listEnemyAlive;
         posTankUserToBorn = GameObject.Find("Pos Tank User").transform;
         SetText();
+        SetSound();
 
 	}
 

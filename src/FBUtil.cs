@@ -245,9 +245,7 @@ public class FBUtil : MonoBehaviour {
 			url += "?access_token=" + FB.AccessToken;
 			WWW www = new WWW(url);
 			yield return www;
-			// The texture is assigned only to the local parameter; the caller's reference is not
-			// changed.
-			profilePic = www.texture;
+			www.LoadImageIntoTexture(profilePic);
 		}
 	}
 }

@@ -8,6 +8,10 @@ public class PanelFullAds : MonoBehaviour {
 
 	void Start ()
 	{
+		screenW = Screen.width;
+		screenH = Screen.height;
+		btSize = Mathf.Min(screenW, screenH)*0.07f;
+		image = (Texture2D)Resources.Load("RenbeDor/Sprites/Topup/button_exit", typeof(Texture2D));
 	}
 
 	void Update ()

@@ -6,6 +6,118 @@ using System;
 namespace RenbeDor
 {
 	/// <summary>
+	/// Facebook actions with the permissions that FBUtilSettings enables. An action that needs a
+	/// signed-in user signs in first and runs once the login succeeds.
+	/// </summary>
+	public class RenbeDorFB
+	{
+		static RenbeDorFB _instance;
+		public static RenbeDorFB Instance
+		{
+			get
+			{
+				if(_instance == null)
+				{
+					_instance = new RenbeDorFB();
+				}
+				return _instance;
+			}
+		}
+		
+		// Runs once the login succeeds; null when nothing waits.
+		private Action nextAction;
+		
+		public void Login()
+		{
+			if(!FB.IsInitialized)
+			{
+				FB.Init(Login);
+				return;
+			}
+			string scope = string.Empty;
+			if(FBUtilSettings.EnablePublishActions)
+			{
+				scope += ",publish_actions";
+			}
+			if(FBUtilSettings.EnableUserFriends)
+			{
+				scope += ",user_friends";
+			}
+			if(FBUtilSettings.EnableReadFriendList)
+			{
+				scope += ",read_friendlists";
+			}
+			FB.Login(scope.TrimStart(','), LoginCallback);
+		}
+		
+		void LoginCallback(FBResult result)
+		{
+			Action action = nextAction;
+			nextAction = null;
+			if(FB.IsLoggedIn && action != null)
+			{
+				action();
+			}
+		}
+		
+		void RunLoggedIn(Action action)
+		{
+			if(FB.IsLoggedIn)
+			{
+				action();
+			}
+			else
+			{
+				nextAction = action;
+				Login();
+			}
+		}
+		
+		public void ShareFB()
+		{
+			RenbeDorMain.Instance.gameObject.AddComponent<FBScript>();
+		}
+		
+		public void InviteFB()
+		{
+			RunLoggedIn(delegate()
+			{
+				FB.AppRequest(FBUtilSettings.FriendSelectorMessage, null, string.Empty, null, null, FBUtilSettings.FriendSelectorTitle, LogCallback);
+			});
+		}
+		
+		public void PostFeed(string message, string name, string description, string link, string picture)
+		{
+			RunLoggedIn(delegate()
+			{
+				FB.Feed(link: link, linkName: name, linkCaption: message, linkDescription: description, picture: picture, callback: LogCallback);
+			});
+		}
+		
+		/// <summary>
+		/// Posts the picture as a PNG with the message to the user's photos, as FBUtil.MakeScreenshot does.
+		/// </summary>
+		public void ShareScreenShot(string message, Texture2D picture)
+		{
+			RunLoggedIn(delegate()
+			{
+				WWWForm wwwForm = new WWWForm();
+				wwwForm.AddBinaryData("image", picture.EncodeToPNG(), "image");
+				wwwForm.AddField("message", message);
+				FB.API("me/photos", HttpMethod.POST, LogCallback, wwwForm);
+			});
+		}
+		
+		void LogCallback(FBResult result)
+		{
+			if(!string.IsNullOrEmpty(result.Error))
+			{
+				Debug.Log(result.Error);
+			}
+		}
+	}
+	
+	/// <summary>
 	/// Wraps PlayerPrefs. GetInt returns 0 for a missing key.
 	/// </summary>
 	public class DataManager

@@ -32,26 +32,21 @@ public class iTween : MonoBehaviour
 
     /// <summary>
     /// Moves the target's position to "position" over "time" seconds, then sends "oncomplete" to
-    /// it. Other keys are ignored. A move already running on the target is turned to the new one.
+    /// it. Other keys are ignored. While a move runs on the target, a new one is not taken.
     /// </summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
-        iTween tween = null;
         foreach (iTween running in target.GetComponents<iTween>())
         {
             if (running.running)
             {
-                tween = running;
+                return;
             }
         }
-        if (tween == null)
-        {
-            tween = target.AddComponent<iTween>();
-        }
+        iTween tween = target.AddComponent<iTween>();
         tween.from = target.transform.position;
         tween.to = (Vector3)args["position"];
         tween.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
-        tween.elapsed = 0;
         tween.oncomplete = args["oncomplete"] as string;
         tween.running = true;
     }

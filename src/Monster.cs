@@ -9,6 +9,11 @@ public class Monster : MonoBehaviour {
 	{
 		EasyTouch.On_TouchStart += On_TouchStart;
 	}
+
+	void OnDisable()
+	{
+		EasyTouch.On_TouchStart -= On_TouchStart;
+	}
 		
 
 	/// <summary>

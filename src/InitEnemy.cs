@@ -48,10 +48,9 @@ public class InitEnemy : MonoBehaviour {
 		// Bomb bonus: every live tank explodes, is counted by type, destroyed, and a fresh opening
 		// wave is started.
 		if(GameContext.BONUS_TIME_BOMB){
+			// Taken before the loop, so a bomb on an empty map counts no tank.
+			numberEnemyAlive = listEnemyAlive.Count;
 			for (int i = 0; i < listEnemyAlive.Count; i++) {
-				// Taken inside the loop, but nothing is removed until Clear, so it equals the
-				// count before destruction.
-				numberEnemyAlive = listEnemyAlive.Count;
 				GameObject obj = Instantiate (explosion, listEnemyAlive.ElementAt (i).transform.position, listEnemyAlive.ElementAt (i).transform.rotation) as GameObject;
 				Singleton.Instance().SortLayerParticles(obj,"TextMesh",10);
 				// Type is read from the instance name, which the spawners set to the prefab name;

@@ -43,11 +43,6 @@ namespace UnityEngine
             return gameObjectValue.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return gameObjectValue.GetComponents<T>();
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return gameObjectValue.GetComponentsInChildren<T>();

@@ -21,11 +21,7 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name) : this(name, true)
-        {
-        }
-
-        internal GameObject(string name, bool root)
+        public GameObject(string name)
         {
             this.name = name;
             transformValue = new Transform();
@@ -37,11 +33,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return transformValue; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf

@@ -165,7 +165,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name, parent == null);
+            GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.activeSelfValue = source.activeSelf;

@@ -31,10 +31,16 @@ public static class Program
         ControlGame game = BuildScene(stateLevel, level, language, captions);
         GameObject bullet = PlayerBullet();
 
+        int spawned = 0;
         while (Application.loadedLevelName != "StatisticScreen" && Time.time < 600)
         {
             Host.Run(0.4f);
             ControlEnemy[] tanks = Object.FindObjectsOfType(typeof(ControlEnemy)) as ControlEnemy[];
+            if (GameContext.QUANTITY_ENEMY != spawned)
+            {
+                spawned = GameContext.QUANTITY_ENEMY;
+                Console.WriteLine("enemies spawned: " + spawned + ", on the map: " + tanks.Length + ", clock " + game.textTime.text);
+            }
             if (tanks.Length > 0 && !GameContext.IS_WIN)
             {
                 Object.Instantiate(bullet, tanks[UnityEngine.Random.Range(0, tanks.Length)].transform.position, Quaternion.identity);

@@ -226,11 +226,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { arg });
-                if (result is IEnumerator && c is MonoBehaviour)
-                {
-                    StartRoutine((MonoBehaviour)c, (IEnumerator)result, name);
-                }
+                m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { arg });
             }
             catch (TargetInvocationException e)
             {
@@ -373,9 +369,8 @@ namespace UnityEngine
                     continue;
                 }
                 CustomYieldInstruction custom = co.waitOn as CustomYieldInstruction;
-                Coroutine inner = co.waitOn as Coroutine;
                 if (co.endOfFrame != endOfFrame || frameCount < co.resumeFrame || Time.now < co.resumeAt - 1e-6
-                    || (custom != null && custom.keepWaiting) || (inner != null && !inner.done))
+                    || (custom != null && custom.keepWaiting))
                 {
                     continue;
                 }

@@ -17,7 +17,7 @@ public class Bullet : MonoBehaviour
 		// a bullet stays still yet still expires after 2 s.
 		if((Time.realtimeSinceStartup - startTime) < 2)
 		{
-			transform.Translate(new Vector3(0,0,1)*0.8f*Time.deltaTime);
+			transform.Translate(new Vector3(0,1,0)*0.8f*Time.deltaTime);
 		}
 		else
 		{

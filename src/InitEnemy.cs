@@ -168,8 +168,8 @@ public class InitEnemy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replacement spawn at a random point. Unlike SetInitEnemy, the counter rises after the wait
-	/// even when the icon check fails, so it can pass the level limit.
+	/// Replacement spawn at a random point. As in SetInitEnemy, the limit is checked again after
+	/// the wait, since other spawns may have reached it meanwhile.
 	/// </summary>
 	IEnumerator bornEnemy(){
 		GameObject getEnemy = enemy[Random.Range(0,enemy.Length)];
@@ -178,6 +178,7 @@ public class InitEnemy : MonoBehaviour {
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.EASY_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
+				if(GameContext.QUANTITY_ENEMY >= GameContext.EASY_LEVEL) yield break;
 				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
 
 				//destroy background enemy
@@ -194,6 +195,7 @@ public class InitEnemy : MonoBehaviour {
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.NORMAL_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
+				if(GameContext.QUANTITY_ENEMY >= GameContext.NORMAL_LEVEL) yield break;
 				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
 
 				if(GameContext.QUANTITY_ENEMY < GameContext.NORMAL_LEVEL){
@@ -209,6 +211,7 @@ public class InitEnemy : MonoBehaviour {
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.HARD_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
+				if(GameContext.QUANTITY_ENEMY >= GameContext.HARD_LEVEL) yield break;
 				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
 			
 				if(GameContext.QUANTITY_ENEMY < GameContext.HARD_LEVEL){

@@ -9,15 +9,14 @@ public class Yellow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Right moves a bit per frame while the key is held, so it does not wait for isEnableMove
-        // like the other directions.
         if (Input.GetKey(KeyCode.RightArrow))
         {
             if (transform.position.x < 6.72f)
             {
-                if (isMove(new Vector3(transform.position.x + 0.56f , transform.position.y)))
+                if (isMove(new Vector3(transform.position.x + 0.56f , transform.position.y)) && isEnableMove)
                 {
-                    transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x+0.56f, transform.position.y, 0), 3 * Time.deltaTime);
+                    iTween.MoveTo(this.gameObject, iTween.Hash("position", new Vector3(transform.position.x + 0.56f, transform.position.y), "time", 0.2f, "oncomplete", "FinishMove", "easetype", iTween.EaseType.linear));
+                    isEnableMove = false;
                 }
             }
         }

@@ -104,6 +104,10 @@ public class ControlsTests
         Tap(KeyCode.LeftArrow);
         Tap(KeyCode.LeftArrow);
         Assert.Equal(new Vector3(0.56f, -1.68f, 0), yellow.transform.position);
+        blue.transform.position = new Vector3(1.68f, -1.68f, 0);
+        Tap(KeyCode.RightArrow);
+        Tap(KeyCode.RightArrow);
+        Assert.Equal(new Vector3(1.12f, -1.68f, 0), yellow.transform.position);
     }
 
     static Transform Grass()

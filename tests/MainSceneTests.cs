@@ -337,6 +337,8 @@ public class MainSceneTests
     public void Job14_BulletFlightAndTimedDestroy()
     {
         GameObject b = new GameObject("b");
+        b.transform.position = new Vector3(1, 1, 0);
+        b.transform.rotation = Quaternion.Euler(0, 0, 90);
         b.AddComponent<Bullet>();
         GameObject d = new GameObject("d");
         DestroyByTime timed = d.AddComponent<DestroyByTime>();
@@ -349,7 +351,7 @@ public class MainSceneTests
         Host.Run(1);
         Assert.False(d);
         Assert.True(kept);
-        Assert.Equal(1.184f, b.transform.position.z, 3);
+        Assert.Equal(new Vector3(1 - 1.184f, 1, 0), b.transform.position);
         Host.Run(0.56f);
         Assert.False(b);
         kept.DestroyObj();
@@ -471,14 +473,15 @@ public class MainSceneTests
         GameContext.ENEMY_IS_DEAD = true;
         Host.Run(3, 0.05f);
         Assert.Equal("4 4 4", string.Join(" ", GameContext.QUANTITY_ENEMY, Tanks().Length, init.listEnemyAlive.Count));
-        GameContext.QUANTITY_ENEMY = 20;
         GameObject t = Tanks()[0].gameObject;
         while (t)
         {
             Shoot(t);
         }
+        Host.Frame();
+        GameContext.QUANTITY_ENEMY = 20;
         Host.Run(3, 0.05f);
-        Assert.Equal("20 3", GameContext.QUANTITY_ENEMY + " " + Tanks().Length);
+        Assert.Equal("20 3 3", string.Join(" ", GameContext.QUANTITY_ENEMY, Tanks().Length, init.listEnemyAlive.Count));
         NoExceptions();
     }
 

@@ -125,6 +125,8 @@ public class SocialTests
         BF.ShowMessage("t", "m", "u");
         BF.ShowNotification(1, "note");
         Assert.Equal("note", Host.Log.Last());
+        Host.Frame();
+        Assert.Contains(GUIHost.Drawn, d => d.text == "note");
         Assert.True(RenbeDorMain.Instance.GetComponent<FBScript>() && RenbeDorMain.Instance.GetComponent<PanelPopupMessage>());
     }
 

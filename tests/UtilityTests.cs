@@ -45,6 +45,9 @@ public class UtilityTests
         Assert.Equal(-2, Utils.getShort(0xFF, 0xFE));
         Assert.Equal(new byte[] { 0xFF, 0xFE }, Utils.toBytes((short)-2));
         Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, Utils.toBytes(0x0102030405060708L));
+        byte[] l = Utils.toBytes(4294967298L);
+        Assert.Equal(4294967298L, Utils.getLong(l[0], l[1], l[2], l[3], l[4], l[5], l[6], l[7]));
+        Assert.Equal(0x0102030405060708L, Utils.getLong(1, 2, 3, 4, 5, 6, 7, 8));
     }
 
     [Theory]

@@ -48,12 +48,10 @@ namespace RenbeDor
 			RenbeDorFB.Instance.PostFeed(message, name, description, link, picture);
 		}
 		
-		/// <summary>
-		/// Only writes the text to the log. Nothing is shown on screen.
-		/// </summary>
 		public static void ShowNotification(float time, string text)
 		{
 			Debug.Log(text);
+			RenbeDorMain.Instance.gameObject.AddComponent<BFNotification>().SetParameters(time, text);
 		}
 	}
 }

@@ -178,48 +178,45 @@ public class InitEnemy : MonoBehaviour {
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.EASY_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
-				if(GameContext.QUANTITY_ENEMY >= GameContext.EASY_LEVEL) yield break;
-				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
-
-				//destroy background enemy
 				if(GameContext.QUANTITY_ENEMY < GameContext.EASY_LEVEL){
-					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
-				}
-				GameContext.QUANTITY_ENEMY++;
+					GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
 
-				randEnemy.name = getEnemy.name;
-				listEnemyAlive.Add(randEnemy);
+					//destroy background enemy
+					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
+					GameContext.QUANTITY_ENEMY++;
+
+					randEnemy.name = getEnemy.name;
+					listEnemyAlive.Add(randEnemy);
+				}
 			}
 		}
 		if(stateLevel == 2){
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.NORMAL_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
-				if(GameContext.QUANTITY_ENEMY >= GameContext.NORMAL_LEVEL) yield break;
-				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
-
 				if(GameContext.QUANTITY_ENEMY < GameContext.NORMAL_LEVEL){
-					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
-				}
-				GameContext.QUANTITY_ENEMY++;
+					GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
 
-				randEnemy.name = getEnemy.name;
-				listEnemyAlive.Add(randEnemy);
+					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
+					GameContext.QUANTITY_ENEMY++;
+
+					randEnemy.name = getEnemy.name;
+					listEnemyAlive.Add(randEnemy);
+				}
 			}
 		}
 		if(stateLevel == 3){
 			if(listEnemyAlive.Count < GameContext.MAX_ENEMY_IN_MAP && GameContext.QUANTITY_ENEMY < GameContext.HARD_LEVEL){
 				Instantiate(appear,getPosEnemy.position,getPosEnemy.rotation);
 				yield return new WaitForSeconds(1f);
-				if(GameContext.QUANTITY_ENEMY >= GameContext.HARD_LEVEL) yield break;
-				GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
-			
 				if(GameContext.QUANTITY_ENEMY < GameContext.HARD_LEVEL){
+					GameObject randEnemy = Instantiate(getEnemy,getPosEnemy.position,getPosEnemy.rotation) as GameObject;
+			
 					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
+					GameContext.QUANTITY_ENEMY++;
+					randEnemy.name = getEnemy.name;
+					listEnemyAlive.Add(randEnemy);
 				}
-				GameContext.QUANTITY_ENEMY++;
-				randEnemy.name = getEnemy.name;
-				listEnemyAlive.Add(randEnemy);
 			}
 		}
 	}

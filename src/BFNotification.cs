@@ -38,7 +38,7 @@ public class BFNotification : MonoBehaviour {
 		if (time < showTime)
 			height = notiH*(showTime-time)/FLOAT_TIME - notiH;
 		else
-			Destroy(FindObjectOfType<BFNotification>());
+			Destroy(this);
 
 		Rect rect = new Rect((Screen.width-notiW)/2, height, notiW, notiH);
 		GUI.DrawTexture(rect, tNotification);

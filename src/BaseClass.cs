@@ -35,11 +35,16 @@ public class BaseClass : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // This removal goes around EnemyDie. It counts and scores the tank, but it does not touch
-        // totalEnemy or listEnemyAlive and shows no explosion.
+        // This removal goes around EnemyDie. It counts and scores the tank and takes it off
+        // totalEnemy and listEnemyAlive, but shows no explosion.
         if (other.tag == "Bound2")
         {
             Destroy(parent);
+            listEnemyAlive.Remove(parent);
+            if (GameContext.totalEnemy > 0)
+            {
+                GameContext.totalEnemy--;
+            }
 
             GameContext.NUMBER_ENEMY_IS_DEAD++;
             Debug.Log("Number enemy dead: " + GameContext.NUMBER_ENEMY_IS_DEAD);
@@ -48,7 +53,8 @@ public class BaseClass : MonoBehaviour
             AddScore(score);
         }
 
-        if (other.tag == "BulletPlayer" || other.tag == "BulletPlayerExtra")
+        // isDead ignores further hits on a tank that died this frame, before Destroy takes effect.
+        if ((other.tag == "BulletPlayer" || other.tag == "BulletPlayerExtra") && !isDead)
         {
             // Health drops before the switch, so each case tests the health left after this hit.
             // Example: a red tank at 4 goes to 3 (bonus, state 1), then 2, then 1, and dies on the
@@ -296,8 +302,7 @@ public class BaseClass : MonoBehaviour
 
     private void EnemyDie()
     {
-        // Destroy takes effect at the end of the frame, so two bullets in one frame can both reach
-        // this point. isDead keeps totalEnemy from dropping twice.
+        // isDead keeps totalEnemy from dropping twice; OnTriggerEnter2D also reads it.
         if (!isDead)
         {
             // totalEnemy stops at 0, the value ControlGame treats as the level being cleared.

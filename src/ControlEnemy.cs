@@ -233,6 +233,7 @@ public class ControlEnemy : MonoBehaviour
             if (listUp.Count == 0)
             {
                 GetDir();
+                return;
             }
 
             GameObject gameObj = listUp[index];
@@ -315,6 +316,7 @@ public class ControlEnemy : MonoBehaviour
             if (listDown.Count == 0)
             {
                 GetDir();
+                return;
             }
             GameObject gameObj = listDown[index];
             Vector3 objPos = gameObj.transform.position;
@@ -393,6 +395,7 @@ public class ControlEnemy : MonoBehaviour
             if (listLeft.Count == 0)
             {
                 GetDir();
+                return;
             }
 
             GameObject gameObj = listLeft[index];
@@ -470,6 +473,7 @@ public class ControlEnemy : MonoBehaviour
             if (listRight.Count == 0)
             {
                 GetDir();
+                return;
             }
             GameObject gameObj = listRight[index];
             Vector3 objPos = gameObj.transform.position;

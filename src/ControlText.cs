@@ -96,7 +96,7 @@ public class ControlText : MonoBehaviour
 				}
 			} else if (GameContext.START_GAME) {
 				if (language == "EN") {
-					textMesh.text = "";
+					textMesh.text = "START";
 				} else if (language == "VN") {
 					textMesh.text = "Bắt đầu";
 				} else if (language == "CN") {

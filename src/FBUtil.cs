@@ -161,6 +161,7 @@ public class FBUtil : MonoBehaviour {
 		tex.Apply();
 		
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", screenshot,"image");

@@ -104,11 +104,11 @@ public class InitEnemy : MonoBehaviour {
 					// Instantiate appends "(Clone)"; restoring the prefab name lets Update
 					// recognise the type.
 					currentEnemy.name = getEnemy.name;
+					// The tank is counted as it appears, so a spawn during the wait below sees it;
+					// its icon, taken before the increment (0, 1, 2 and so on), goes 0.5 s later.
+					int avatar = GameContext.QUANTITY_ENEMY++;
 					yield return new WaitForSeconds(0.5f);
-					// The icon is removed 0.5 s after the tank appears; the index is read before
-					// the increment, so icons go 0, 1, 2 and so on.
-					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
-					GameContext.QUANTITY_ENEMY++;
+					Destroy(listAvatarEnemy.ElementAt(avatar));
 				}
 			} 
 		} else if (stateLevel == 2) {
@@ -119,9 +119,9 @@ public class InitEnemy : MonoBehaviour {
 					GameObject currentEnemy = Instantiate(getEnemy,posToBornEnemy.position,posToBornEnemy.rotation) as GameObject;
 					listEnemyAlive.Add(currentEnemy);
 					currentEnemy.name = getEnemy.name;
+					int avatar = GameContext.QUANTITY_ENEMY++;
 					yield return new WaitForSeconds(0.5f);
-					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
-					GameContext.QUANTITY_ENEMY++;
+					Destroy(listAvatarEnemy.ElementAt(avatar));
 				}
 			} 
 		} else if (stateLevel == 3) {
@@ -132,9 +132,9 @@ public class InitEnemy : MonoBehaviour {
 					GameObject currentEnemy = Instantiate(getEnemy,posToBornEnemy.position,posToBornEnemy.rotation) as GameObject;
 					listEnemyAlive.Add(currentEnemy);
 					currentEnemy.name = getEnemy.name;
+					int avatar = GameContext.QUANTITY_ENEMY++;
 					yield return new WaitForSeconds(0.5f);
-					Destroy(listAvatarEnemy.ElementAt(GameContext.QUANTITY_ENEMY));
-					GameContext.QUANTITY_ENEMY++;
+					Destroy(listAvatarEnemy.ElementAt(avatar));
 				}
 			}
 		}

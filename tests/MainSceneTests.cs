@@ -78,6 +78,7 @@ public class MainSceneTests
     {
         Scene();
         Assert.True(Host.RunUntil(() => GameContext.QUANTITY_ENEMY == 4, 10, 0.05f));
+        Host.Run(0.5f, 0.05f);
         Assert.Equal(4, Tanks().Length);
         Assert.Equal(4, init.listEnemyAlive.Count);
         Assert.Equal(16, Icons());
@@ -113,6 +114,7 @@ public class MainSceneTests
         Scene();
         GameContext.QUANTITY_ENEMY = 20;
         GameObject t = Tank(15);
+        init.listEnemyAlive.Add(t);
         ControlEnemy d = t.GetComponent<ControlEnemy>();
         HashSet<float> xs = new HashSet<float>(), ys = new HashSet<float>();
         for (int i = 0; i < 200; i++)
@@ -134,6 +136,28 @@ public class MainSceneTests
         Object.Instantiate(Program.Prefab("b", "Bound2", 0.1f), t.transform.position, Quaternion.identity);
         Host.Frame(0.05f);
         Assert.False(t);
+        Assert.Equal("0 19", init.listEnemyAlive.Count + " " + GameContext.totalEnemy);
+        NoExceptions();
+    }
+
+    // A heading with no "tuong" cell ahead picks another heading instead of driving to a missing cell.
+    [Fact]
+    public void Rule_ATankWithNoCellAheadTurnsAgain()
+    {
+        Scene();
+        GameContext.QUANTITY_ENEMY = 20;
+        foreach (GameObject cell in Host.objects.Where(o => o.name.StartsWith("tuong ")).ToArray())
+        {
+            Object.Destroy(cell);
+        }
+        GameObject t = Tank(15);
+        HashSet<float> headings = new HashSet<float>();
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Frame(0.05f);
+            headings.Add(Mathf.Round(t.transform.rotation.z * 10));
+        }
+        Assert.Equal(4, headings.Count);
         NoExceptions();
     }
 
@@ -321,7 +345,7 @@ public class MainSceneTests
     [InlineData("VN", 2, "Màn chơi||Hoàn thành|Màn chơi||Hoàn thành")]
     [InlineData("CN", 3, "游戏||开始|游戏||开始")]
     [InlineData("RU", 2, "этап||полный|этап||закончена")]
-    [InlineData("EN", 3, "GAME|||GAME||START")]
+    [InlineData("EN", 3, "GAME||START|GAME||START")]
     public void Job13_Captions(string lang, int state, string texts)
     {
         Scene(1, 1, lang);
@@ -482,6 +506,13 @@ public class MainSceneTests
         GameContext.QUANTITY_ENEMY = 20;
         Host.Run(3, 0.05f);
         Assert.Equal("20 3 3", string.Join(" ", GameContext.QUANTITY_ENEMY, Tanks().Length, init.listEnemyAlive.Count));
+        // A replacement that ends its wait while a wave spawn waits to remove its icon takes no place past the limit.
+        GameContext.QUANTITY_ENEMY = 19;
+        GameContext.BONUS_TIME_BOMB = true;
+        Host.Run(2.3f, 0.05f);
+        GameContext.ENEMY_IS_DEAD = true;
+        Host.Run(3, 0.05f);
+        Assert.Equal("20 1 1", string.Join(" ", GameContext.QUANTITY_ENEMY, Tanks().Length, init.listEnemyAlive.Count));
         NoExceptions();
     }
 

@@ -199,13 +199,20 @@ public class MainSceneTests
         Assert.Equal(new[] { "play buzz" }, Host.Log);
     }
 
-    [Fact]
-    public void Job07_LevelWon()
+    // The last tank is killed by a player bullet; at 75.58 s the clock as a float is ahead of the frame's time.
+    [Theory]
+    [InlineData(0f)]
+    [InlineData(75.54f)]
+    public void Job07_LevelWon(float clock)
     {
         Scene();
+        GameContext.QUANTITY_ENEMY = 20;
+        Host.Run(clock);
         game.time = 95;
-        GameContext.CURRENT_SCORE = 700;
-        GameContext.totalEnemy = 0;
+        GameContext.CURRENT_SCORE = 300;
+        GameObject t = Tank(15);
+        GameContext.totalEnemy = 1;
+        Shoot(t);
         Assert.True(Host.RunUntil(() => game.objGameWin.transform.position == Vector3.zero, 1.1f));
         Assert.False(game.EJ.gameObject.activeSelf);
         Assert.True(Host.RunUntil(() => Loaded("StatisticScreen"), 1.6f));

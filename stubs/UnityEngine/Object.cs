@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             if (obj)
             {
-                Host.ScheduleDestroy(obj, Time.time + t);
+                Host.ScheduleDestroy(obj, Time.now + t);
             }
         }
 

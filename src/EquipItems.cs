@@ -27,10 +27,10 @@ public class EquipItems : MonoBehaviour
 
 				if (template != null)
 				{
-					InvGameItem filter = new InvGameItem(id, template);
-					filter.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
-					filter.itemLevel = NGUITools.RandomRange(template.minItemLevel, template.maxItemLevel);
-					eq.Equip(filter);
+					InvGameItem item = new InvGameItem(id, template);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
+					item.itemLevel = NGUITools.RandomRange(template.minItemLevel, template.maxItemLevel);
+					eq.Equip(item);
 				}
 				else Debug.LogWarning("Can't resolve the item ID of " + id);
 			}

@@ -57,19 +57,19 @@ public class GetAds : MonoBehaviour
 		listGames = new List<MoreGames>();
 		WWW www = new WWW(_urlFileTXT);
 		yield return www;
-		string[] _Lines = www.data.Split('\n');
+		string[] lines = www.data.Split('\n');
 
-		for(int i = 0; i < _Lines.Length; i++)
+		for(int i = 0; i < lines.Length; i++)
 		{
-			string[] _lines = _Lines[i].Split(';');
-			if (_lines.Length < 4)
+			string[] fields = lines[i].Split(';');
+			if (fields.Length < 4)
 				continue;
-			MoreGames _moreGame = new MoreGames();
-			_moreGame.linkGame = _lines[0];
-			_moreGame.linkImage = _lines[1];
-			_moreGame.nameGame = _lines[2];
-			_moreGame.linkIcon = _lines[3];
-			listGames.Add(_moreGame);
+			MoreGames moreGame = new MoreGames();
+			moreGame.linkGame = fields[0];
+			moreGame.linkImage = fields[1];
+			moreGame.nameGame = fields[2];
+			moreGame.linkIcon = fields[3];
+			listGames.Add(moreGame);
 		}
 		// With no valid lines, no game is picked and no image is requested.
 		if (listGames.Count == 0)

@@ -6,10 +6,10 @@ using UnityEngine;
 public class RenbeDorSettings : ScriptableObject
 {
     // Constants
-    private const string facebookSettingsAssetName = "RenbeDorSettings";
+    private const string settingsAssetName = "RenbeDorSettings";
     
-    private const string facebookSettingsPath = "RenbeDor/Resources";
-    private const string facebookSettingsAssetExtension = ".asset";
+    private const string settingsPath = "RenbeDor/Resources";
+    private const string settingsAssetExtension = ".asset";
 
     // Singleton instance
     private static RenbeDorSettings instance;
@@ -24,7 +24,7 @@ public class RenbeDorSettings : ScriptableObject
         {
             if (instance == null)
             {
-                instance = Resources.Load(facebookSettingsAssetName) as RenbeDorSettings;
+                instance = Resources.Load(settingsAssetName) as RenbeDorSettings;
                 if (instance == null)
                 {
                     instance = ScriptableObject.CreateInstance<RenbeDorSettings>();

@@ -315,7 +315,7 @@ public class BaseClass : MonoBehaviour
         }
 
         // The list is shared with InitEnemy and ControlGame, so both see this removal.
-        for (int i = 0; i < (listEnemyAlive).Count; i++)
+        for (int i = 0; i < listEnemyAlive.Count; i++)
         {
             if (listEnemyAlive.ElementAt(i).Equals(parent))
             {

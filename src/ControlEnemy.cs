@@ -695,7 +695,6 @@ public class ControlEnemy : MonoBehaviour
     {
         // Rounds to two decimals through double; for example 3.14159 becomes 3.14. Both axes are
         // snapped the same way whenever the tank turns or stops.
-        float a = (float)System.Math.Round((double)pos, 2);
-        return a;
+        return (float)System.Math.Round(pos, 2);
     }
 }

@@ -17,7 +17,7 @@ public class ControlText : MonoBehaviour
 		textMesh.color = Color.yellow;
 
 		//Set position for text mesh
-		float ratio = (float)(640 * Screen.width) / (float)(960 * Screen.height);
+		float ratio = (float)(640 * Screen.width) / (960 * Screen.height);
 		// The ratio is the screen aspect divided by 3:2. Example: 1136x640 gives 1136/960 ≈ 1.18,
 		// so x moves outward to keep its relative place on wider screens.
 		float x = transform.localPosition.x * ratio;

@@ -34,11 +34,11 @@ public class Monster : MonoBehaviour {
 		{
 			// Spawns along the top screen edge at a random x from 0 to Screen.width-1, at twice
 			// the near clip distance so it lies in front of the camera.
-			GameObject go = Instantiate(enemy,
+			Instantiate(enemy,
                                         Camera.main.ScreenToWorldPoint(
                                             new Vector3(Random.Range(0, Screen.width), 
                                             Screen.height, Camera.main.nearClipPlane*2)),
-                                         Quaternion.identity) as GameObject;
+                                         Quaternion.identity);
 		}
 	}
 

@@ -6,7 +6,6 @@ public class ViScaleBoth : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Vector3 _localScale = gameObject.transform.localScale;
 		gameObject.transform.localScale = new Vector3(RenbeDorMain.ratio, RenbeDorMain.ratio, RenbeDorMain.ratio);
 		// With keepBottom set to 1, position becomes (0, 480·(1−ratio), 0). A ratio of 0.84 gives
 		// y of about 77, and x and z are reset to 0.

@@ -239,7 +239,7 @@ namespace RenbeDor
 	    /// </summary>
 	    public static long getCurTime()
 	    {
-	    	return (System.DateTime.Now.Ticks)/10000;
+	    	return System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMillisecond;
 		} 
 		
 		/// <summary>

@@ -329,8 +329,8 @@ public class BaseClass : MonoBehaviour
         Singleton.Instance().SortLayerParticles(item, "TextMesh", 10);
 
         // The popup shows this tank's own score value, not the running total.
-        TextMesh score1 = Instantiate(textScore, transform.position, Quaternion.Euler(0, 0, 0)) as TextMesh;
-        score1.text = "" + score;
+        TextMesh popup = Instantiate(textScore, transform.position, Quaternion.identity) as TextMesh;
+        popup.text = "" + score;
 
         // Destroying the parent also removes this child, but the lines below still run this frame.
         Destroy(parent);

@@ -61,7 +61,7 @@ public class ControlGame : MonoBehaviour
 
 
     //sound
-	private int coundSound;
+	private int countSound;
 	public UISprite spriteSound;
     #endregion
 
@@ -388,14 +388,14 @@ public class ControlGame : MonoBehaviour
     {
 		// Clicks alternate between two states: 1 stores sound off, and 2 stores sound on and wraps
 		// the counter back to 0.
-		coundSound++;
-		if (coundSound == 1) {
+		countSound++;
+		if (countSound == 1) {
 			print ("sound off");
 			PlayerPrefs.SetInt("State Sound",1);
 			spriteSound.spriteName = "sound-off";
-		} else if (coundSound == 2) {
+		} else if (countSound == 2) {
 			PlayerPrefs.SetInt("State Sound",2);
-			coundSound = 0;
+			countSound = 0;
 			print("sound on");
 			spriteSound.spriteName = "sound-on";
 
@@ -408,7 +408,7 @@ public class ControlGame : MonoBehaviour
 		if (gstate == 1) {
 			spriteSound.spriteName = "sound-off";
 			// The counter is set to 1 so the next click turns sound on.
-			coundSound = 1;
+			countSound = 1;
 		} else if (gstate == 2) {
 			spriteSound.spriteName = "sound-on";
 		}
